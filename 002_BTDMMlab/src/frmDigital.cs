@@ -207,8 +207,8 @@ namespace BTDMMlab
 				string sval;
 				string sumode;
 
-				// Noise readings show dashes with an empty unit.
-				if (v.vStatus != DeviceClass.VStatus.Noise)
+				// Readings with no value show dashes with an empty unit.
+				if (v.vStatus != DeviceClass.MeasurementResultValueStatus.M_NOVALUE)
 				{
 					sval = v.sValue;
 					sumode = v.sPrefixUnitAdd;

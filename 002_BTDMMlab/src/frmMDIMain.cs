@@ -917,11 +917,11 @@ namespace BTDMMlab
 							//
 							System.Buffer.BlockCopy(buf, 0, x, addr, 4);
 							//
-							if (acc == 0 && StoringStartVal.vStatus == DeviceClass.MeasurementResultValueStatus.M_NONE) // only the first valid value
+							if (acc == 0 && StoringStartVal.vStatus == DeviceClass.MeasurementResultValueStatus.M_NOVALUE) // only the first valid value
 							{
 								DeviceClass.MeasurementResultData data = new DeviceClass.MeasurementResultData(buf);
 								DeviceClass.MeasurementResultValue val = new DeviceClass.MeasurementResultValue(data);
-								if (val.vStatus != DeviceClass.MeasurementResultValueStatus.M_NONE)
+								if (val.vStatus != DeviceClass.MeasurementResultValueStatus.M_NOVALUE)
 								{
 									StoringStartVal = new DeviceClass.MeasurementResultValue(val);
 								}
@@ -930,7 +930,7 @@ namespace BTDMMlab
 					}
 				}
 				// A file holding only empty records is rejected.
-				if (StoringStartVal.vStatus == DeviceClass.MeasurementResultValueStatus.M_NONE) // no valid data found
+				if (StoringStartVal.vStatus == DeviceClass.MeasurementResultValueStatus.M_NOVALUE) // no valid data found
 				{
 					throw new System.IO.InvalidDataException();
 				}
@@ -1266,7 +1266,7 @@ namespace BTDMMlab
 						if (StoringON && StoringNum < STORING_NUM_MAX)
 						{
 							// update
-							if (myMeasuredVal.vStatus != DeviceClass.MeasurementResultValueStatus.M_NONE)
+							if (myMeasuredVal.vStatus != DeviceClass.MeasurementResultValueStatus.M_NOVALUE)
 							{
 								// A change of measurement group, such as a new meter function,
 								// discards every record taken so far. A file therefore never mixes
@@ -1310,7 +1310,7 @@ namespace BTDMMlab
 							if (StoringNum == 0)
 							{
 								// initialize
-								if (myMeasuredVal.vStatus != DeviceClass.MeasurementResultValueStatus.M_NONE)
+								if (myMeasuredVal.vStatus != DeviceClass.MeasurementResultValueStatus.M_NOVALUE)
 								{
 									StoringStartTime = myMeasuredVal.mData.tTime;
 								}
@@ -1336,10 +1336,10 @@ namespace BTDMMlab
 								// The last reading in the interval becomes the record, together
 								// with that interval's min and max. The accumulators are then
 								// cleared so each interval starts fresh.
-								if (LastVal.vStatus != DeviceClass.MeasurementResultValueStatus.M_NONE)
+								if (LastVal.vStatus != DeviceClass.MeasurementResultValueStatus.M_NOVALUE)
 								{
 									CurVal  = new DeviceClass.MeasurementResultValue(LastVal);
-									if (StoringStartVal.vStatus == DeviceClass.MeasurementResultValueStatus.M_NONE)
+									if (StoringStartVal.vStatus == DeviceClass.MeasurementResultValueStatus.M_NOVALUE)
 									{
 										StoringStartVal = new DeviceClass.MeasurementResultValue(LastVal);
 									}
@@ -1354,7 +1354,7 @@ namespace BTDMMlab
 									//
 									StoringNum ++;
 								}
-								else if (CurVal.vStatus != DeviceClass.MeasurementResultValueStatus.M_NONE)
+								else if (CurVal.vStatus != DeviceClass.MeasurementResultValueStatus.M_NOVALUE)
 								{
 									CurVal = new DeviceClass.MeasurementResultValue();
 									System.Buffer.BlockCopy(DeviceClass.MeasurementResultData.IllegalBuf, 0, StoringData_Bytes_Cur, StoringNum * 4, 4);
