@@ -19,8 +19,14 @@ namespace BTDMMlab
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmMDIMain));
 			mainMenu1 = new System.Windows.Forms.MainMenu(components);
 			mnuFile = new System.Windows.Forms.MenuItem();
+			mnuFileNewMultiple = new System.Windows.Forms.MenuItem();
+			mnuFileNewSingle = new System.Windows.Forms.MenuItem();
+			mnuFileClose = new System.Windows.Forms.MenuItem();
 			mnuFileExit = new System.Windows.Forms.MenuItem();
 			mnuWindow = new System.Windows.Forms.MenuItem();
+			mnuWindowCascade = new System.Windows.Forms.MenuItem();
+			mnuWindowTileVertical = new System.Windows.Forms.MenuItem();
+			mnuWindowTileHorizontal = new System.Windows.Forms.MenuItem();
 			menuItem5 = new System.Windows.Forms.MenuItem();
 			mnuHelpAbout = new System.Windows.Forms.MenuItem();
 			toolStrip1 = new System.Windows.Forms.ToolStrip();
@@ -47,12 +53,30 @@ namespace BTDMMlab
 			// mnuFile
 			// 
 			mnuFile.Index = 0;
-			mnuFile.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] { mnuFileExit });
+			mnuFile.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] { mnuFileNewMultiple, mnuFileNewSingle, mnuFileClose, mnuFileExit });
 			mnuFile.Text = "&File";
+			// 
+			// mnuFileNewMultiple
+			// 
+			mnuFileNewMultiple.Index = 0;
+			mnuFileNewMultiple.Text = "New &Multiple";
+			mnuFileNewMultiple.Click += new System.EventHandler(mnuFileNewMultiple_Click);
+			// 
+			// mnuFileNewSingle
+			// 
+			mnuFileNewSingle.Index = 1;
+			mnuFileNewSingle.Text = "New &Single";
+			mnuFileNewSingle.Click += new System.EventHandler(mnuFileNewSingle_Click);
+			// 
+			// mnuFileClose
+			// 
+			mnuFileClose.Index = 2;
+			mnuFileClose.Text = "&Close";
+			mnuFileClose.Click += new System.EventHandler(mnuFileClose_Click);
 			// 
 			// mnuFileExit
 			// 
-			mnuFileExit.Index = 0;
+			mnuFileExit.Index = 3;
 			mnuFileExit.Text = "E&xit";
 			mnuFileExit.Click += new System.EventHandler(mnuFileExit_Click);
 			// 
@@ -60,7 +84,26 @@ namespace BTDMMlab
 			// 
 			mnuWindow.Index = 1;
 			mnuWindow.MdiList = true;
+			mnuWindow.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] { mnuWindowCascade, mnuWindowTileVertical, mnuWindowTileHorizontal });
 			mnuWindow.Text = "&Window";
+			// 
+			// mnuWindowCascade
+			// 
+			mnuWindowCascade.Index = 0;
+			mnuWindowCascade.Text = "&Cascade";
+			mnuWindowCascade.Click += new System.EventHandler(mnuWindowCascade_Click);
+			// 
+			// mnuWindowTileVertical
+			// 
+			mnuWindowTileVertical.Index = 1;
+			mnuWindowTileVertical.Text = "Tile &Vertical";
+			mnuWindowTileVertical.Click += new System.EventHandler(mnuWindowTileVertical_Click);
+			// 
+			// mnuWindowTileHorizontal
+			// 
+			mnuWindowTileHorizontal.Index = 2;
+			mnuWindowTileHorizontal.Text = "Tile &Horizontal";
+			mnuWindowTileHorizontal.Click += new System.EventHandler(mnuWindowTileHorizontal_Click);
 			// 
 			// menuItem5
 			// 
@@ -233,7 +276,13 @@ namespace BTDMMlab
 		private System.Windows.Forms.MenuItem mnuFile;
 		private System.Windows.Forms.MenuItem mnuWindow;
 		private System.Windows.Forms.MenuItem menuItem5;
+		private System.Windows.Forms.MenuItem mnuFileNewMultiple;
+		private System.Windows.Forms.MenuItem mnuFileNewSingle;
+		private System.Windows.Forms.MenuItem mnuFileClose;
 		private System.Windows.Forms.MenuItem mnuFileExit;
+		private System.Windows.Forms.MenuItem mnuWindowCascade;
+		private System.Windows.Forms.MenuItem mnuWindowTileVertical;
+		private System.Windows.Forms.MenuItem mnuWindowTileHorizontal;
 		private System.Windows.Forms.MenuItem mnuHelpAbout;
 		private System.Windows.Forms.ToolStrip toolStrip1;
 		private System.Windows.Forms.ToolStripButton toolStripButtonConnect;

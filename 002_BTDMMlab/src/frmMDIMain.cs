@@ -152,6 +152,7 @@ namespace BTDMMlab
 			}
 			toolStripComboBoxRate.SelectedIndex = 0;
 			StoringRateInx = 0;
+			new frmSplash().Show(this);
 		}
 
 		

@@ -111,6 +111,7 @@ namespace BTDMMlab
 
 			this.Name = "frmSChild";
 			this.Text = "This is the Single Instance Child";
+			this.Load += new System.EventHandler(this.frmSChild_Load);
 			this.digPanel1.ResumeLayout(false);
 			this.ResumeLayout(false);
 		}
