@@ -905,26 +905,15 @@ namespace BTDMMlab
                 {
                     continue;
                 }
-                // Only names of the form COMn with n from 1 to 255 are tried. A port that does not
-                // answer the device info query is skipped, and the loop moves on to the next port.
-                if (pn2.Length < 4)
+                // A COMn name is tried only with n from 1 to 255; any other listed name, such as
+                // /dev/ttyUSB0, is opened by its own name. A port that does not answer the device
+                // info query is skipped, and the loop moves on to the next port.
+                int iPort_Number = 0;
+                if (pn2.StartsWith("COM") && (!int.TryParse(pn2.Substring(3), out iPort_Number) || iPort_Number < 1 || iPort_Number > 255))
                 {
                     continue;
                 }
-                if (pn2.Substring(0, 3) != "COM")
-                {
-                    continue;
-                }
-                int iPort_Number;
-                if (!int.TryParse(pn2.Substring(3), out iPort_Number))
-                {
-                    continue;
-                }
-                if (iPort_Number < 1 || iPort_Number > 255)
-                {
-                    continue;
-                }
-                DevVerStr = StartCommunication(iPort_Number);
+                DevVerStr = StartCommunication(pn2);
                 if (DevVerStr == string.Empty)
                 {
                     continue;
@@ -949,15 +938,10 @@ namespace BTDMMlab
             return false;
         }
 
-        private string StartCommunication(int portNumber)
+        private string StartCommunication(string portName)
         {
-            myCommonFun.dumpWrite(string.Format("StartCommunication(COM{0})", portNumber));
-            if (portNumber < 1 || portNumber > 255)
-            {
-                return string.Empty;
-            }
-            
-            serialPort1.PortName = "COM" + portNumber;
+            myCommonFun.dumpWrite(string.Format("StartCommunication({0})", portName));
+            serialPort1.PortName = portName;
             serialPort1.BaudRate = UDMM_BAUD_RATE;
             serialPort1.Parity = Parity.None;
             serialPort1.DataBits = 8;
