@@ -655,6 +655,10 @@ namespace BTDMMlab
                         _sValue += ".";
                     }
                 }
+                if (negative && _vStatus == MeasurementResultValueStatus.M_OK)
+                {
+                    _fValue = -_fValue;
+                }
                 // Digits are gathered as a five-digit integer, so the exponent first shifts by the
                 // decimal places. For example, digits 1,2,3,4,5 with dec_places 2 read as 123.45,
                 // which is 12345 * 10^(2-4).

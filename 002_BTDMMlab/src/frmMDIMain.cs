@@ -883,12 +883,11 @@ namespace BTDMMlab
 					//
 					int dooTime = BitConverter.ToInt32(buf, 0);
 					// Offsets must rise strictly from record to record and stay within the bound.
-					// Since dooTimeEnd is never updated after -1, only the lower bound is checked
-					// here, so any offset of 0 or more passes it.
 					if (dooTime <= dooTimeEnd || dooTime > dooTimeMax)
 					{
 						throw new System.IO.InvalidDataException();
 					}
+					dooTimeEnd = dooTime;
 					StoringData_TimeOffset[i] = dooTime;
 					//
 					for (int rec = 0; rec < dooNumOfVals; rec++)
@@ -1233,9 +1232,8 @@ namespace BTDMMlab
 		{
 			System.TimeSpan diffTime = t2 - t1;
 			// Converts elapsed time to 1/100 s ticks. TotalSeconds already includes the fractional
-			// part, so the Milliseconds term adds up to 9 more ticks. For example, 2.5 s gives 250
-			// + 50 = 300.
-			return (int)(diffTime.TotalSeconds * StoringTimeTickFactor + diffTime.Milliseconds / 10);
+			// part. For example, 2.5 s gives 250.
+			return (int)(diffTime.TotalSeconds * StoringTimeTickFactor);
 		}
 
 		/// <summary>
@@ -1285,10 +1283,10 @@ namespace BTDMMlab
 								}
 								// A reading is accumulated only when its device timestamp differs
 								// from the last one. This keeps the 100 ms polling loop from
-								// counting the same sample twice. LastBLETime is never updated, so
-								// this check compares against the thread start time.
+								// counting the same sample twice.
 								if (StoringNum == 0 || myMeasuredVal.mData.tTime != LastBLETime)
 								{
+									LastBLETime = myMeasuredVal.mData.tTime;
 									LastVal = new DeviceClass.MeasurementResultValue(myMeasuredVal);
 									//
 									cmpRes = myMeasuredVal.CompareResult(MaxVal);
