@@ -19,8 +19,9 @@ namespace BTDMMlab.Tests
 				Assert.All(strip.Items.OfType<ToolStripButton>(), b => Assert.NotNull(b.Image));
 				Assert.Equal(12, strip.Items.Count);
 				// the splash shows at start and closes itself about two seconds later
-				Assert.Contains(Application.OpenForms.Cast<Form>(), f => f is frmSplash);
-				Assert.True(PumpUntil(() => !Application.OpenForms.Cast<Form>().Any(f => f is frmSplash), 4000));
+				Form splash = Application.OpenForms.OfType<frmSplash>().Single(f => f.Owner == main);
+				Assert.True(splash.Visible);
+				Assert.True(PumpUntil(() => splash.IsDisposed, 4000));
 			});
 		}
 

@@ -182,7 +182,7 @@ namespace BTDMMlab
                     {
                         axBTDrec1.AddSample(sValCmp);
                     }
-                    myRecSampleNum++;
+                    myRecSampleNum = i + 1;
                 }
             }
         }
