@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -96,7 +97,12 @@ namespace BTDMMlab.Tests
 					Label unit = (Label)Get(digital, "labelMode");
 					Assert.True(PumpUntil(() => unit.Text == "V DC", 5000));
 					Assert.Matches(@"^[ -]\d\.\d{4}$", digits.DigitText);
+					// with no stored places, the logger and the recorder keep their first ones
+					frmMDIMain.PropertyINI.WinSize = new Size[3];
 					Handler(main, "toolStripButtonRec_Click");
+					Handler(main, "toolStripButtonLogger_Click");
+					Form logger = (Form)Get(typeof(frmLogger), "m_Childform"), rec = frmRec.GetChildInstance(null, null);
+					Size loggerSize = logger.Size, recSize = rec.Size;
 
 					// 1 s: the current value only
 					Store(main, 0, 3);
@@ -107,6 +113,8 @@ namespace BTDMMlab.Tests
 						Assert.Equal("V DC", Record(main.StoringData_Bytes_Cur, i).sPrefixUnitAdd);
 					}
 					AssertWindowsShow(main, 2);
+					Assert.Equal(loggerSize, logger.Size);
+					Assert.Equal(recSize, rec.Size);
 
 					// 2 s: current, min and max of each interval
 					Store(main, 1, 4);

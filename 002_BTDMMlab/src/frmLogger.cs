@@ -113,12 +113,15 @@ namespace BTDMMlab
 
                 m_Childform.timer1.Enabled = true;
                 // No stored size, so the window goes at one third of the parent's free space. For
-                // example, a parent 900 wide and a window 600 wide give X = 100.
+                // example, a parent 900 wide and a window 600 wide give X = 100. That place becomes
+                // the stored one, so later calls keep it.
                 if (winSize.Width <= 0)
                 {
                     winPos.X = (parentMDIMain.ClientSize.Width - m_Childform.Width) / 3;
                     winPos.Y = (parentMDIMain.ClientAreaHeightWithoutToolStrip - m_Childform.Height) / 3;
                     winSize = m_Childform.Size;
+                    frmMDIMain.PropertyINI.WinPosition[1] = winPos;
+                    frmMDIMain.PropertyINI.WinSize[1] = winSize;
                 }
             }
             m_Childform.Location = winPos;

@@ -83,13 +83,15 @@ namespace BTDMMlab
                 m_Childform.timer1.Enabled = true;
                 // A width of 0 or less means no size was stored, so the window goes at two thirds
                 // of the parent's free space. For example, a parent 900 wide and a window 600 wide
-                // give X = 200.
+                // give X = 200. That place becomes the stored one, so later calls keep it.
                 if (winSize.Width <= 0)
                 {
                     winPos.X = (parentMDIMain.ClientSize.Width - m_Childform.Width) * 2 / 3;
                     winPos.Y = (parentMDIMain.ClientAreaHeightWithoutToolStrip - m_Childform.Height) * 2 / 3;
                     winSize = m_Childform.Size;
                     clientSize = m_Childform.ClientRectangle.Size;
+                    frmMDIMain.PropertyINI.WinPosition[2] = winPos;
+                    frmMDIMain.PropertyINI.WinSize[2] = winSize;
                 }
             }
             // This runs on every call, so an existing window is also moved back to the stored
