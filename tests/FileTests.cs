@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 using static BTDMMlab.Tests.TestUi;
 using Func = BTDMMlab.DeviceClass.API_DM_FUNC;
@@ -148,23 +149,31 @@ namespace BTDMMlab.Tests
 		}
 
 		[Fact]
-		public void SettingsComeBackAndOutOfRangeWindowsAreNotTaken()
+		public void ExitSavesSettingsThatComeBackAndOutOfRangeWindowsAreNotTaken()
 		{
 			Run(() =>
 			{
-				frmMDIMain.PropertyINI.lastPathOpen = "/tmp/open";
+				frmMDIMain main = new frmMDIMain();
+				Modal(() => { main.Show(); Pump(300); });
+				string open = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+				frmMDIMain.PropertyINI.lastPathOpen = open;
 				frmMDIMain.PropertyINI.lastPathSave = "/tmp/save";
 				frmMDIMain.PropertyINI.lastPortName = "/dev/ttyUSB9";
-				frmMDIMain.PropertyINI.WinPosition = new[] { new Point(1, 2), new Point(3, 4), new Point(5, 6) };
-				frmMDIMain.PropertyINI.WinSize = new[] { new Size(300, 100), new Size(400, 200), new Size(40, 300) };
-				Assert.Empty(Modal(frmMDIMain.PropertyINI.SaveConfig));
+				// the logger has no stored place, as with the shipped BTDMMlab.ini
+				frmMDIMain.PropertyINI.WinPosition = new[] { new Point(1, 2), new Point(0, 0), new Point(5, 6) };
+				frmMDIMain.PropertyINI.WinSize = new[] { new Size(300, 100), new Size(0, 0), new Size(40, 300) };
+				Form logger = (Form)Call(main, "toolStripButtonLogger_Fun", 1);
+				Point place = logger.Location;
+				Size size = logger.Size;
+				Assert.Empty(Modal(() => Handler(main, "mnuFileExit_Click")));
+				Assert.True(main.IsDisposed);
 				frmMDIMain.PropertyINI.WinSize = new Size[3];
 				Assert.Empty(Modal(frmMDIMain.PropertyINI.ReadConfig));
-				Assert.Equal("/tmp/open", frmMDIMain.PropertyINI.lastPathOpen);
+				Assert.Equal(open, frmMDIMain.PropertyINI.lastPathOpen);
 				Assert.Equal("/tmp/save", frmMDIMain.PropertyINI.lastPathSave);
 				Assert.Equal("/dev/ttyUSB9", frmMDIMain.PropertyINI.lastPortName);
-				Assert.Equal(new[] { new Point(1, 2), new Point(3, 4), new Point(0, 0) }, frmMDIMain.PropertyINI.WinPosition);
-				Assert.Equal(new[] { new Size(300, 100), new Size(400, 200), new Size(0, 0) }, frmMDIMain.PropertyINI.WinSize);
+				Assert.Equal(new[] { new Point(1, 2), place, new Point(0, 0) }, frmMDIMain.PropertyINI.WinPosition);
+				Assert.Equal(new[] { new Size(300, 100), size, new Size(0, 0) }, frmMDIMain.PropertyINI.WinSize);
 			});
 		}
 	}

@@ -218,7 +218,7 @@ namespace BTDMMlab
 
 		private void mnuFileExit_Click(object sender, System.EventArgs e)
 		{
-			Application.Exit();	
+			this.Close();
 		}
 
 		private void mnuHelpAbout_Click(object sender, System.EventArgs e)
