@@ -67,6 +67,17 @@ namespace BTDMMlab.Tests
 				Pump(200);
 				Assert.True(active.IsDisposed);
 				Assert.Equal(2, main.MdiChildren.Length);
+
+				// New Single after Close on that window makes it anew
+				single.Activate();
+				Pump(200);
+				file.MenuItems[2].PerformClick();
+				Pump(200);
+				Assert.True(single.IsDisposed);
+				file.MenuItems[1].PerformClick();
+				Form again = main.MdiChildren.OfType<frmSChild>().Single();
+				Assert.False(again.IsDisposed);
+				Assert.True(again.Visible);
 			});
 		}
 

@@ -24,8 +24,9 @@ namespace BTDMMlab
 		//Display the single instance of the form
 		public static frmSChild GetChildInstance()
 		{
-			// The form is created on the first call and the same instance is returned afterwards.
-			if (m_Childform == null) 
+			// The form is created on the first call, and again once it has been closed; while it
+			// is open, the same instance is returned.
+			if (m_Childform == null || m_Childform.IsDisposed) 
 			{
 				m_Childform = new frmSChild();
 			}
