@@ -58,11 +58,12 @@ namespace BTDMMlab.Tests
 			});
 		}
 
-		static void Store(frmMDIMain main, int rateInx, int records)
+		static void Store(frmMDIMain main, int rateInx, int records, int moreMs = 0)
 		{
 			((ToolStripComboBox)Get(main, "toolStripComboBoxRate")).SelectedIndex = rateInx;
 			Handler(main, "toolStripButtonStore_Click");
 			Assert.True(PumpUntil(() => main.StoringNum >= records, 3000 * records));
+			Pump(moreMs);
 			Handler(main, "toolStripButtonStore_Click");
 		}
 
@@ -116,8 +117,8 @@ namespace BTDMMlab.Tests
 					Assert.Equal(loggerSize, logger.Size);
 					Assert.Equal(recSize, rec.Size);
 
-					// 2 s: current, min and max of each interval
-					Store(main, 1, 4);
+					// 2 s: current, min and max of each interval; stopped between records
+					Store(main, 1, 4, 1500);
 					bool spread = false;
 					for (int i = 0; i < main.StoringNum; i++)
 					{
@@ -129,6 +130,11 @@ namespace BTDMMlab.Tests
 					}
 					Assert.True(spread);
 					AssertWindowsShow(main, 4);
+
+					// the next run's first record holds its own first reading only
+					Store(main, 1, 1);
+					Assert.Equal(main.StoringData_Bytes_Cur.Take(4), main.StoringData_Bytes_Min.Take(4));
+					Assert.Equal(main.StoringData_Bytes_Cur.Take(4), main.StoringData_Bytes_Max.Take(4));
 
 					// Connect again disconnects; the display then shows no value
 					Handler(main, "toolStripButtonConnect_Click");

@@ -1269,8 +1269,8 @@ namespace BTDMMlab
 							{
 								// A change of measurement group, such as a new meter function,
 								// discards every record taken so far. A file therefore never mixes
-								// units.
-								if (StoringLastGroup != myMeasuredVal.iGroup)
+								// units. A new run starts the accumulators afresh in the same way.
+								if (StoringLastGroup != myMeasuredVal.iGroup || StoringNum == 0)
 								{
 									StoringLastGroup = myMeasuredVal.iGroup;
 									StoringNum = 0;
