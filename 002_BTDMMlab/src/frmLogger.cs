@@ -145,6 +145,7 @@ namespace BTDMMlab
             listView1.Columns.Add("Curr", (int)graphik.MeasureString("-0.0000 MOhm ACDC", this.Font).Width + extra);
             listView1.Columns.Add("Min", (int)graphik.MeasureString("-0.0000 MOhm", this.Font).Width + extra);
             listView1.Columns.Add("Max", (int)graphik.MeasureString("-0.0000 MOhm", this.Font).Width + extra);
+            graphik.Dispose();
         }
 
         private void frmLogger_FormClosed(object sender, FormClosedEventArgs e)

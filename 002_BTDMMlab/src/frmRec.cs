@@ -275,13 +275,17 @@ namespace BTDMMlab
             // resize, not from the current ClientSize.
             base.OnPaintBackground(e);
 
-            e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(0, 0, 0)), 0, 0, clientSize.Width, clientSize.Height);
-            e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(255, 255, 255)), 0, 0, clientSize.Width / 2, clientSize.Height / 2);
+            using (SolidBrush black = new SolidBrush(Color.FromArgb(0, 0, 0)), white = new SolidBrush(Color.FromArgb(255, 255, 255)), green = new SolidBrush(Color.FromArgb(0, 255, 0)))
+            using (Pen red = new Pen(Color.FromArgb(255, 0, 0)))
+            using (Font font = new Font(FontFamily.GenericSansSerif, 10, FontStyle.Regular))
+            {
+                e.Graphics.FillRectangle(black, 0, 0, clientSize.Width, clientSize.Height);
+                e.Graphics.FillRectangle(white, 0, 0, clientSize.Width / 2, clientSize.Height / 2);
 
-            e.Graphics.DrawLine(new Pen(Color.FromArgb(255, 0, 0)), 0, 0, clientSize.Width, clientSize.Height);
+                e.Graphics.DrawLine(red, 0, 0, clientSize.Width, clientSize.Height);
 
-            e.Graphics.DrawString("N = " + myStoringNum.ToString(), new Font(FontFamily.GenericSansSerif, 10, FontStyle.Regular),
-                        new SolidBrush(Color.FromArgb(0, 255, 0)), 10, 10);
+                e.Graphics.DrawString("N = " + myStoringNum.ToString(), font, green, 10, 10);
+            }
         }
 
 
