@@ -399,12 +399,12 @@ namespace BTDMMlab
 				// and reopens the dialog.
 				if (fext.ToLower() == ".txt")
 				{
-					SafeFileTXT(fname);
+					SaveFileTXT(fname);
 					return;
 				}
 				if (fext.ToLower() == ".bmd")
 				{
-					SafeFileBDM(fname);
+					SaveFileBMD(fname);
 					return;
 				}
 				//
@@ -432,7 +432,7 @@ namespace BTDMMlab
 			return sum;
 		}
 
-		private void SafeFileTXT(string fname)
+		private void SaveFileTXT(string fname)
 		{
 			DialogResult dr = MessageBox.Show("Do you want to save values in engineering notation instead of SI prefixes?", Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
 			if (dr == DialogResult.Cancel)
@@ -450,15 +450,15 @@ namespace BTDMMlab
 				outfile.WriteLine("Rate:\t" + this.SamplingRateText[StoringRateInx]);
 				outfile.WriteLine("Number of samples:\t" + StoringNum.ToString());
 				//
-				int deltaPhiBoxNumOfVal = 1;
-				int useMinMaxValue = UseMinMaxValues() ? 3 : 1;
+				int numOfVals = 1;
+				int useMinMax = UseMinMaxValues() ? 3 : 1;
 				//
 				outfile.Write("Time");
 				int rec;
 				int i;
-				for (rec = 0; rec < deltaPhiBoxNumOfVal; rec++)
+				for (rec = 0; rec < numOfVals; rec++)
 				{
-					for (i = 0; i < useMinMaxValue; i ++)
+					for (i = 0; i < useMinMax; i ++)
 					{
 						if (i == 0)
 						{
@@ -476,9 +476,9 @@ namespace BTDMMlab
 				}
 				outfile.WriteLine("");
 				//
-				for (rec = 0; rec < deltaPhiBoxNumOfVal; rec++)
+				for (rec = 0; rec < numOfVals; rec++)
 				{
-					for (i = 0; i < useMinMaxValue; i ++)
+					for (i = 0; i < useMinMax; i ++)
 					{
 						outfile.Write("\t" + StoringStartVal.sUnit);
 						if (StoringStartVal.sModeAdd != string.Empty)
@@ -490,19 +490,19 @@ namespace BTDMMlab
 				outfile.WriteLine("");
 				//
 				System.Globalization.NumberFormatInfo numberFormatInfo = System.Globalization.NumberFormatInfo.CurrentInfo;
-				for (int hour = 0; hour < StoringNum; hour++)
+				for (int sample = 0; sample < StoringNum; sample++)
 				{
 					// The offset is in 1/100 s. Whole seconds come from integer division and the
 					// remainder is converted to milliseconds. For example, 1234 gives 12 s + 340
 					// ms.
-					DateTime dtTime = StoringStartTime.AddSeconds(StoringData_TimeOffset[hour] / StoringTimeTickFactor);
+					DateTime dtTime = StoringStartTime.AddSeconds(StoringData_TimeOffset[sample] / StoringTimeTickFactor);
 					// The remainder is in hundredths of a second, so multiplying by 10 gives
 					// milliseconds.
-					dtTime = dtTime.AddMilliseconds((StoringData_TimeOffset[hour] % StoringTimeTickFactor) * 10);
+					dtTime = dtTime.AddMilliseconds((StoringData_TimeOffset[sample] % StoringTimeTickFactor) * 10);
 					outfile.Write(dtTime.ToString(TimeFormatStr));
-					for (rec = 0; rec < deltaPhiBoxNumOfVal; rec++)
+					for (rec = 0; rec < numOfVals; rec++)
 					{
-						for (i = 0; i < useMinMaxValue; i ++)
+						for (i = 0; i < useMinMax; i ++)
 						{
 							byte[] buf;
 							if (i == 0)
@@ -518,9 +518,9 @@ namespace BTDMMlab
 								buf = StoringData_Bytes_Max;
 							}
 							byte[] subBuf = new byte[4];
-							// Record layout is 4 bytes per value. With deltaPhiBoxNumOfVal = 1 the
-							// address is simply hour × 4.
-							System.Buffer.BlockCopy(buf, (hour * deltaPhiBoxNumOfVal + rec) * 4, subBuf, 0, 4);
+							// Record layout is 4 bytes per value. With numOfVals = 1 the
+							// address is simply sample × 4.
+							System.Buffer.BlockCopy(buf, (sample * numOfVals + rec) * 4, subBuf, 0, 4);
 							DeviceClass.MeasurementResultData data = new DeviceClass.MeasurementResultData(subBuf);
 							DeviceClass.MeasurementResultValue val = new DeviceClass.MeasurementResultValue(data);
 							if (val.vStatus != DeviceClass.MeasurementResultValueStatus.M_OK)
@@ -565,7 +565,7 @@ namespace BTDMMlab
 			}
 		}
 
-		private void SafeFileBDM(string fname)
+		private void SaveFileBMD(string fname)
 		{
 			System.IO.FileStream stream;
 			System.IO.BinaryWriter writer = null;
@@ -624,13 +624,13 @@ namespace BTDMMlab
 				writer.Write(buf);
 				chkSum += calculateChkSumUInt16(buf);
 				//
-				int dooNumOfVals = 1;
-				buf = BitConverter.GetBytes(dooNumOfVals);
+				int numOfVals = 1;
+				buf = BitConverter.GetBytes(numOfVals);
 				writer.Write(buf);
 				chkSum += calculateChkSumUInt16(buf);
 				//
-				int dooUseMinMax = UseMinMaxValues() ? 3 : 1;
-				buf = BitConverter.GetBytes(dooUseMinMax);
+				int useMinMax = UseMinMaxValues() ? 3 : 1;
+				buf = BitConverter.GetBytes(useMinMax);
 				writer.Write(buf);
 				chkSum += calculateChkSumUInt16(buf);
 				//
@@ -640,9 +640,9 @@ namespace BTDMMlab
 					writer.Write(buf);
 					chkSum += calculateChkSumUInt16(buf);
 					//
-					for (int rec = 0; rec < dooNumOfVals; rec++)
+					for (int rec = 0; rec < numOfVals; rec++)
 					{
-						for (int acc = 0; acc < dooUseMinMax; acc ++)
+						for (int acc = 0; acc < useMinMax; acc ++)
 						{
 							byte[] x;
 							if (acc == 0)
@@ -657,7 +657,7 @@ namespace BTDMMlab
 							{
 								x = StoringData_Bytes_Max;
 							}
-							int addr = (rec + i * dooNumOfVals) * 4;
+							int addr = (rec + i * numOfVals) * 4;
 							writer.Write(x, addr, 4);
 							chkSum += calculateChkSumUInt16(x, addr, 4);
 						}
@@ -844,8 +844,8 @@ namespace BTDMMlab
 				}
 				chkSum += calculateChkSumUInt16(buf);
 				//
-				int dooNumOfVals = BitConverter.ToInt32(buf, 0);
-				if (dooNumOfVals != 1)
+				int numOfVals = BitConverter.ToInt32(buf, 0);
+				if (numOfVals != 1)
 				{
 					throw new System.IO.InvalidDataException();
 				}
@@ -857,21 +857,21 @@ namespace BTDMMlab
 				}
 				chkSum += calculateChkSumUInt16(buf);
 				//
-				int dooUseMinMax = BitConverter.ToInt32(buf, 0);
+				int useMinMax = BitConverter.ToInt32(buf, 0);
 				// A file must carry min/max values exactly when its rate uses them: 3 values for
 				// rates above 1 s, otherwise 1.
-				if ((!UseMinMaxValues(iRateInx) && dooUseMinMax != 1) ||
-					(UseMinMaxValues(iRateInx) && dooUseMinMax != 3))
+				if ((!UseMinMaxValues(iRateInx) && useMinMax != 1) ||
+					(UseMinMaxValues(iRateInx) && useMinMax != 3))
 				{
 					throw new System.IO.InvalidDataException();
 				}
 				//
 				StoringStartVal = new DeviceClass.MeasurementResultValue();
-				int dooTimeEnd = -1;
+				int lastTimeOffset = -1;
 				// Upper bound for a time offset in the file: rate seconds × 100 ticks × max sample
 				// count. For example, at 3600 s the count is 5965 and the bound is 3600 × 100 ×
 				// 5965 = 2147400000, which still fits in an int.
-				int dooTimeMax = SamplingRateValue[iRateInx] * StoringTimeTickFactor * MaxSampleNum(iRateInx);
+				int maxTimeOffset = SamplingRateValue[iRateInx] * StoringTimeTickFactor * MaxSampleNum(iRateInx);
 				for (int i = 0; i < nVal; i++)
 				{
 					buf = reader.ReadBytes(4);
@@ -881,18 +881,18 @@ namespace BTDMMlab
 					}
 					chkSum += calculateChkSumUInt16(buf);
 					//
-					int dooTime = BitConverter.ToInt32(buf, 0);
+					int timeOffset = BitConverter.ToInt32(buf, 0);
 					// Offsets must rise strictly from record to record and stay within the bound.
-					if (dooTime <= dooTimeEnd || dooTime > dooTimeMax)
+					if (timeOffset <= lastTimeOffset || timeOffset > maxTimeOffset)
 					{
 						throw new System.IO.InvalidDataException();
 					}
-					dooTimeEnd = dooTime;
-					StoringData_TimeOffset[i] = dooTime;
+					lastTimeOffset = timeOffset;
+					StoringData_TimeOffset[i] = timeOffset;
 					//
-					for (int rec = 0; rec < dooNumOfVals; rec++)
+					for (int rec = 0; rec < numOfVals; rec++)
 					{
-						for (int acc = 0; acc < dooUseMinMax; acc ++)
+						for (int acc = 0; acc < useMinMax; acc ++)
 						{
 							byte[] x;
 							if (acc == 0)
@@ -907,7 +907,7 @@ namespace BTDMMlab
 							{
 								x = StoringData_Bytes_Max;
 							}
-							int addr = (rec + i * dooNumOfVals) * 4;
+							int addr = (rec + i * numOfVals) * 4;
 							buf = reader.ReadBytes(4);
 							if (buf.Length != 4)
 							{
@@ -1003,19 +1003,19 @@ namespace BTDMMlab
 				excelWorkSheet.get_Range("D1", "D1").EntireColumn.ColumnWidth = 18;
 				// data
 				string sLastUnit = "";
-				for (int hour = 0; hour < StoringNum; hour++)
+				for (int sample = 0; sample < StoringNum; sample++)
 				{
 					//data
 					byte[] subBuf = new byte[4];
-					System.Buffer.BlockCopy(StoringData_Bytes_Cur, hour * 4, subBuf, 0, 4);
+					System.Buffer.BlockCopy(StoringData_Bytes_Cur, sample * 4, subBuf, 0, 4);
 					DeviceClass.MeasurementResultData data = new DeviceClass.MeasurementResultData(subBuf);
 					DeviceClass.MeasurementResultValue val = new DeviceClass.MeasurementResultValue(data);
-					DateTime dtTime = StoringStartTime.AddSeconds(StoringData_TimeOffset[hour] / StoringTimeTickFactor);
-					dtTime = dtTime.AddMilliseconds((StoringData_TimeOffset[hour] % StoringTimeTickFactor) * 10);
+					DateTime dtTime = StoringStartTime.AddSeconds(StoringData_TimeOffset[sample] / StoringTimeTickFactor);
+					dtTime = dtTime.AddMilliseconds((StoringData_TimeOffset[sample] % StoringTimeTickFactor) * 10);
 					// Data rows start at row 3. Row 1 holds the headers and row 2 the unit, which
 					// is filled from the first record that has one.
-					excelWorkSheet.Cells[(hour + 3), (1)] = dtTime.ToString("dd-MM-yyyy HH:mm:ss");
-					excelWorkSheet.Cells[(hour + 3), (2)] = val.sValue + " " + val.sPrefix;
+					excelWorkSheet.Cells[sample + 3, 1] = dtTime.ToString("dd-MM-yyyy HH:mm:ss");
+					excelWorkSheet.Cells[sample + 3, 2] = val.sValue + " " + val.sPrefix;
 					// unit
 					if (sLastUnit == "" && val.sUnit != "")
 					{
@@ -1024,28 +1024,28 @@ namespace BTDMMlab
 						{
 							sLastUnit += " " + val.sModeAdd;
 						}
-						excelWorkSheet.Cells[2, (2)] = sLastUnit;
+						excelWorkSheet.Cells[2, 2] = sLastUnit;
 						if (this.UseMinMaxValues()) // header
 						{
-							excelWorkSheet.Cells[2, (3)] = sLastUnit;
-							excelWorkSheet.Cells[2, (4)] = sLastUnit;
+							excelWorkSheet.Cells[2, 3] = sLastUnit;
+							excelWorkSheet.Cells[2, 4] = sLastUnit;
 						}
 					}
 					//
 					if (!this.UseMinMaxValues())
 					{
-						continue;	// for next hour
+						continue;	// for next sample
 					}
 					// MIN MAX
-					System.Buffer.BlockCopy(StoringData_Bytes_Min, hour * 4, subBuf, 0, 4);
+					System.Buffer.BlockCopy(StoringData_Bytes_Min, sample * 4, subBuf, 0, 4);
 					data = new DeviceClass.MeasurementResultData(subBuf);
 					val = new DeviceClass.MeasurementResultValue(data);
-					excelWorkSheet.Cells[(hour + 3), (3)] = val.sValue + " " + val.sPrefix;
+					excelWorkSheet.Cells[sample + 3, 3] = val.sValue + " " + val.sPrefix;
 					//
-					System.Buffer.BlockCopy(StoringData_Bytes_Max, hour * 4, subBuf, 0, 4);
+					System.Buffer.BlockCopy(StoringData_Bytes_Max, sample * 4, subBuf, 0, 4);
 					data = new DeviceClass.MeasurementResultData(subBuf);
 					val = new DeviceClass.MeasurementResultValue(data);
-					excelWorkSheet.Cells[(hour + 3), (4)] = val.sValue + " " + val.sPrefix;
+					excelWorkSheet.Cells[sample + 3, 4] = val.sValue + " " + val.sPrefix;
 				}
 			}
 			catch (System.Exception ex)
