@@ -128,8 +128,8 @@ namespace BTDMMlab
 		{
 			// Stored position and size are read on every call, so even an existing instance is
 			// moved back to the saved slot 0 values.
-			winPos = frmMDIMain.PropertyINI.WinPosition[0];
-			winSize = frmMDIMain.PropertyINI.WinSize[0];
+			winPos = frmMDIMain.PropertyINI.WinPosition[(int)frmMDIMain.PropertyINI.WIN_INX.WIN_DIG];
+			winSize = frmMDIMain.PropertyINI.WinSize[(int)frmMDIMain.PropertyINI.WIN_INX.WIN_DIG];
 
 			if (m_Childform == null) 
 			{
@@ -194,8 +194,8 @@ namespace BTDMMlab
 			winPos = Location;
 			// Slot 0 is updated on every move so the next GetChildInstance call restores this
 			// position.
-			frmMDIMain.PropertyINI.WinPosition[0] = Location;
-			frmMDIMain.PropertyINI.WinSize[0] = Size;
+			frmMDIMain.PropertyINI.WinPosition[(int)frmMDIMain.PropertyINI.WIN_INX.WIN_DIG] = Location;
+			frmMDIMain.PropertyINI.WinSize[(int)frmMDIMain.PropertyINI.WIN_INX.WIN_DIG] = Size;
 		}
 
 		private void timer1_Tick(object sender, EventArgs e)

@@ -102,8 +102,8 @@ namespace BTDMMlab
         /// </summary>
         public static frmLogger GetChildInstance(frmMDIMain _parentMDIMain)
         {
-            winPos = frmMDIMain.PropertyINI.WinPosition[1];
-            winSize = frmMDIMain.PropertyINI.WinSize[1];
+            winPos = frmMDIMain.PropertyINI.WinPosition[(int)frmMDIMain.PropertyINI.WIN_INX.WIN_LOG];
+            winSize = frmMDIMain.PropertyINI.WinSize[(int)frmMDIMain.PropertyINI.WIN_INX.WIN_LOG];
             if (m_Childform == null)
             {
                 wasMaximized = false;
@@ -120,8 +120,8 @@ namespace BTDMMlab
                     winPos.X = (parentMDIMain.ClientSize.Width - m_Childform.Width) / 3;
                     winPos.Y = (parentMDIMain.ClientAreaHeightWithoutToolStrip - m_Childform.Height) / 3;
                     winSize = m_Childform.Size;
-                    frmMDIMain.PropertyINI.WinPosition[1] = winPos;
-                    frmMDIMain.PropertyINI.WinSize[1] = winSize;
+                    frmMDIMain.PropertyINI.WinPosition[(int)frmMDIMain.PropertyINI.WIN_INX.WIN_LOG] = winPos;
+                    frmMDIMain.PropertyINI.WinSize[(int)frmMDIMain.PropertyINI.WIN_INX.WIN_LOG] = winSize;
                 }
             }
             m_Childform.Location = winPos;
@@ -195,8 +195,8 @@ namespace BTDMMlab
 
                     // Offsets are hundredths of a second, so 1234 gives 12 s plus 340 ms. The time
                     // column shows only whole seconds.
-                    DateTime sampleTime = myStoringStartTime.AddSeconds(parentMDIMain.StoringData_TimeOffset[i] / 100);
-                    sampleTime = sampleTime.AddMilliseconds((parentMDIMain.StoringData_TimeOffset[i] % 100) * 10);
+                    DateTime sampleTime = myStoringStartTime.AddSeconds(parentMDIMain.StoringData_TimeOffset[i] / frmMDIMain.StoringTimeTickFactor);
+                    sampleTime = sampleTime.AddMilliseconds((parentMDIMain.StoringData_TimeOffset[i] % frmMDIMain.StoringTimeTickFactor) * 10);
 
                     ListViewItem itm = new ListViewItem(sampleTime.ToString("dd-MM-yyyy HH:mm:ss"));
                     itm.SubItems.Add(MeasurementResultCur.sValueFull);
@@ -238,8 +238,8 @@ namespace BTDMMlab
                 listView1.Size = clientSize;
                 this.Refresh();
 
-                frmMDIMain.PropertyINI.WinPosition[1] = this.Location;
-                frmMDIMain.PropertyINI.WinSize[1] = this.Size;
+                frmMDIMain.PropertyINI.WinPosition[(int)frmMDIMain.PropertyINI.WIN_INX.WIN_LOG] = this.Location;
+                frmMDIMain.PropertyINI.WinSize[(int)frmMDIMain.PropertyINI.WIN_INX.WIN_LOG] = this.Size;
             }
         }
 
@@ -258,8 +258,8 @@ namespace BTDMMlab
             listView1.Size = clientSize;
             this.Refresh();
 
-            frmMDIMain.PropertyINI.WinPosition[1] = this.Location;
-            frmMDIMain.PropertyINI.WinSize[1] = this.Size;
+            frmMDIMain.PropertyINI.WinPosition[(int)frmMDIMain.PropertyINI.WIN_INX.WIN_LOG] = this.Location;
+            frmMDIMain.PropertyINI.WinSize[(int)frmMDIMain.PropertyINI.WIN_INX.WIN_LOG] = this.Size;
         }
 
         public void resetContents()

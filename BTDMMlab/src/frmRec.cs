@@ -71,8 +71,8 @@ namespace BTDMMlab
         {
             if (_parentMDIMain == null)    return m_Childform;
 
-            winPos = frmMDIMain.PropertyINI.WinPosition[2];
-            winSize = frmMDIMain.PropertyINI.WinSize[2];
+            winPos = frmMDIMain.PropertyINI.WinPosition[(int)frmMDIMain.PropertyINI.WIN_INX.WIN_REC];
+            winSize = frmMDIMain.PropertyINI.WinSize[(int)frmMDIMain.PropertyINI.WIN_INX.WIN_REC];
             if (m_Childform == null)
             {
                 wasMaximized = false;
@@ -90,8 +90,8 @@ namespace BTDMMlab
                     winPos.Y = (parentMDIMain.ClientAreaHeightWithoutToolStrip - m_Childform.Height) * 2 / 3;
                     winSize = m_Childform.Size;
                     clientSize = m_Childform.ClientRectangle.Size;
-                    frmMDIMain.PropertyINI.WinPosition[2] = winPos;
-                    frmMDIMain.PropertyINI.WinSize[2] = winSize;
+                    frmMDIMain.PropertyINI.WinPosition[(int)frmMDIMain.PropertyINI.WIN_INX.WIN_REC] = winPos;
+                    frmMDIMain.PropertyINI.WinSize[(int)frmMDIMain.PropertyINI.WIN_INX.WIN_REC] = winSize;
                 }
             }
             // This runs on every call, so an existing window is also moved back to the stored
@@ -162,8 +162,8 @@ namespace BTDMMlab
 
                     // Time offsets are read as hundredths of a second. For example, 1234 gives 12
                     // s plus 34*10 = 340 ms after the run start.
-                    DateTime sampleTime = myStoringStartTime.AddSeconds(parentMDIMain.StoringData_TimeOffset[i]/100);
-                    sampleTime = sampleTime.AddMilliseconds((parentMDIMain.StoringData_TimeOffset[i] % 100)*10);
+                    DateTime sampleTime = myStoringStartTime.AddSeconds(parentMDIMain.StoringData_TimeOffset[i] / frmMDIMain.StoringTimeTickFactor);
+                    sampleTime = sampleTime.AddMilliseconds((parentMDIMain.StoringData_TimeOffset[i] % frmMDIMain.StoringTimeTickFactor) * 10);
                     // Line format is "dd-MM-yyyy HH:mm:ss.ffff;unit;value;prefix". When min/max
                     // values are in use, ";value;prefix" is appended for min and then for max.
                     string sValCmp = sampleTime.ToString("dd-MM-yyyy HH:mm:ss.ffff") + ";";
@@ -232,8 +232,8 @@ namespace BTDMMlab
                 clientSize = this.ClientRectangle.Size;
                 this.Refresh();
 
-                frmMDIMain.PropertyINI.WinPosition[2] = this.Location;
-                frmMDIMain.PropertyINI.WinSize[2] = this.Size;
+                frmMDIMain.PropertyINI.WinPosition[(int)frmMDIMain.PropertyINI.WIN_INX.WIN_REC] = this.Location;
+                frmMDIMain.PropertyINI.WinSize[(int)frmMDIMain.PropertyINI.WIN_INX.WIN_REC] = this.Size;
             }
             if (axBTDrec1 != null)
             {
@@ -253,8 +253,8 @@ namespace BTDMMlab
             clientSize = this.ClientRectangle.Size;
             this.Refresh();
 
-            frmMDIMain.PropertyINI.WinPosition[2] = this.Location;
-            frmMDIMain.PropertyINI.WinSize[2] = this.Size;
+            frmMDIMain.PropertyINI.WinPosition[(int)frmMDIMain.PropertyINI.WIN_INX.WIN_REC] = this.Location;
+            frmMDIMain.PropertyINI.WinSize[(int)frmMDIMain.PropertyINI.WIN_INX.WIN_REC] = this.Size;
         }
         public void resetContents()
         {
