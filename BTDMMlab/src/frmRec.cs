@@ -192,7 +192,6 @@ namespace BTDMMlab
         private void timer1_Tick(object sender, System.EventArgs e)
         {
             if (parentMDIMain == null || m_Childform == null)    return;
-            if (parentMDIMain == null || m_Childform == null)    return;
 
             // A changed start time means a new storing run. The counters are zeroed so the chart
             // gets a fresh "*" line and all samples from index 0.
