@@ -605,7 +605,7 @@ namespace BTDMMlab
                 vDigits[3] = (mData.bBuf[1] & 0x0f);
                 vDigits[4] = (mData.bBuf[2] & 0xf0) >> 4; // least significant
                 // measurement negative: byte 2: bit3
-                bool negative = ((mData.bBuf[2] & (1 << 3)) == 0) ? false : true;
+                bool negative = (mData.bBuf[2] & (1 << 3)) != 0;
                 // measurement function: byte3: bits0-4
                 _iMode = (API_DM_FUNC)(mData.bBuf[3] & 0x1f);
 
@@ -883,9 +883,8 @@ namespace BTDMMlab
             }
             // Only "COM" plus the leading digits are kept. For example, "COM12x" becomes "COM12",
             // so names with trailing characters still match.
-            int ix = 0;
-            string ix_s = "COM";
-            ix = 3;
+            string sFixed = "COM";
+            int ix = 3;
             while (ix < sPort.Length)
             {
                 string sCh = sPort.Substring(ix,1);
@@ -893,10 +892,10 @@ namespace BTDMMlab
                 {
                     break;
                 }
-                ix_s += sCh;
+                sFixed += sCh;
                 ix++;
             }
-            return ix_s;
+            return sFixed;
         }
         
         public bool OpenPortByName(string sPortName)
@@ -1167,11 +1166,11 @@ namespace BTDMMlab
                 }
                 // The deadline is compared by signed difference, so the test still holds when the
                 // tick value wraps past int.MaxValue.
-                if (t_exp - (int)myCommonFun.GetTickCountNZ() <= 0)
+                if (t_exp - myCommonFun.GetTickCountNZ() <= 0)
                 {
                     break;
                 }
-                Thread.Sleep(0x32);
+                Thread.Sleep(50);
             }
             string sHexBytes = string.Format("RD[{0}]:", n_read);
             for (int i=0; i<n_read; i++)
