@@ -157,7 +157,7 @@ namespace BTDMMlab
                 _tTime = DateTime.Now;
                 // Only a 4-byte payload is accepted. All 0xFF bytes are treated as no data rather
                 // than as a reading, and both cases leave _bBuf null, which makes isOK false.
-                if (bRes == null || bRes.Length != 4)
+                if (bRes == null || bRes.Length != MEASUREMENT_BYTES_SIZE)
                 {
                     myCommonFun.dumpWrite("readDevValue - not read");
                     _bBuf = null;
@@ -178,7 +178,7 @@ namespace BTDMMlab
             {
                 get
                 {
-                    if (_bBuf == null || _bBuf.Length != 4)
+                    if (_bBuf == null || _bBuf.Length != MEASUREMENT_BYTES_SIZE)
                     {
                         return false;
                     }
@@ -641,7 +641,7 @@ namespace BTDMMlab
                     {
                         _sValue += " ";
                     }
-                    else if (vDigits[i] >= 0 && vDigits[i] <= 9)
+                    else if (vDigits[i] >= API_DM_DIGIT_0 && vDigits[i] <= API_DM_DIGIT_9)
                     {
                         _sValue += string.Format("{0}", vDigits[i]);
                         _fValue += vDigits[i];
@@ -1200,10 +1200,10 @@ namespace BTDMMlab
                 myCommonFun.dumpWrite("readDevBytes err chk");
                 return null;
             }
-            byte[] rv = new byte[4];
+            byte[] rv = new byte[MEASUREMENT_BYTES_SIZE];
             // Only the four payload bytes are returned, without the echo and checksum. This is the
             // 4-byte layout that MeasurementResultData requires.
-            System.Buffer.BlockCopy(bRes, 1, rv, 0, 4);
+            System.Buffer.BlockCopy(bRes, 1, rv, 0, MEASUREMENT_BYTES_SIZE);
             myCommonFun.dumpWrite("readDevBytes OK");
             return rv;
         }

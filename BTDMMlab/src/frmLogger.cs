@@ -188,8 +188,8 @@ namespace BTDMMlab
             {
                 for (int i = listView1.Items.Count; i < parentMDIMain.StoringNum; i++)
                 {
-                    byte[] myMeasurementResultData = new byte[4];
-                    System.Buffer.BlockCopy(parentMDIMain.StoringData_Bytes_Cur, i * 4, myMeasurementResultData, 0, 4);
+                    byte[] myMeasurementResultData = new byte[DeviceClass.MEASUREMENT_BYTES_SIZE];
+                    System.Buffer.BlockCopy(parentMDIMain.StoringData_Bytes_Cur, i * DeviceClass.MEASUREMENT_BYTES_SIZE, myMeasurementResultData, 0, DeviceClass.MEASUREMENT_BYTES_SIZE);
                     DeviceClass.MeasurementResultData MeasurementResult = new DeviceClass.MeasurementResultData(myMeasurementResultData);
                     DeviceClass.MeasurementResultValue MeasurementResultCur = new DeviceClass.MeasurementResultValue(MeasurementResult);
 
@@ -204,11 +204,11 @@ namespace BTDMMlab
                     // Without min/max values a row has only Time and Curr cells.
                     if (parentMDIMain.UseMinMaxValues())
                     {
-                        System.Buffer.BlockCopy(parentMDIMain.StoringData_Bytes_Min, i * 4, myMeasurementResultData, 0, 4);
+                        System.Buffer.BlockCopy(parentMDIMain.StoringData_Bytes_Min, i * DeviceClass.MEASUREMENT_BYTES_SIZE, myMeasurementResultData, 0, DeviceClass.MEASUREMENT_BYTES_SIZE);
                         MeasurementResult = new DeviceClass.MeasurementResultData(myMeasurementResultData);
                         MeasurementResultCur = new DeviceClass.MeasurementResultValue(MeasurementResult);
                         itm.SubItems.Add(MeasurementResultCur.sValue + " " + MeasurementResultCur.sPrefixUnit);
-                        System.Buffer.BlockCopy(parentMDIMain.StoringData_Bytes_Max, i * 4, myMeasurementResultData, 0, 4);
+                        System.Buffer.BlockCopy(parentMDIMain.StoringData_Bytes_Max, i * DeviceClass.MEASUREMENT_BYTES_SIZE, myMeasurementResultData, 0, DeviceClass.MEASUREMENT_BYTES_SIZE);
                         MeasurementResult = new DeviceClass.MeasurementResultData(myMeasurementResultData);
                         MeasurementResultCur = new DeviceClass.MeasurementResultValue(MeasurementResult);
                         itm.SubItems.Add(MeasurementResultCur.sValue + " " + MeasurementResultCur.sPrefixUnit);

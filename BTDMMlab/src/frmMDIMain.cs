@@ -67,19 +67,19 @@ namespace BTDMMlab
 		/// <summary>
 		/// storing measurements: current measurement values of the storing process
 		/// </summary>
-		public byte[] StoringData_Bytes_Cur = new byte[STORING_NUM_MAX * 4];
+		public byte[] StoringData_Bytes_Cur = new byte[STORING_NUM_MAX * DeviceClass.MEASUREMENT_BYTES_SIZE];
 		/// <summary>
 		/// storing measurements: min. measurement values of the storing process
 		/// </summary>
-		public byte[] StoringData_Bytes_Min = new byte[STORING_NUM_MAX * 4];
+		public byte[] StoringData_Bytes_Min = new byte[STORING_NUM_MAX * DeviceClass.MEASUREMENT_BYTES_SIZE];
 		/// <summary>
 		/// storing measurements: max. measurement values of the storing process
 		/// </summary>
-		public byte[] StoringData_Bytes_Max = new byte[STORING_NUM_MAX * 4];
+		public byte[] StoringData_Bytes_Max = new byte[STORING_NUM_MAX * DeviceClass.MEASUREMENT_BYTES_SIZE];
 		/// <summary>
 		/// storing measurements: average measurement values of the storing process
 		/// </summary>
-		public byte[] StoringData_Bytes_Avr = new byte[STORING_NUM_MAX * 4];
+		public byte[] StoringData_Bytes_Avr = new byte[STORING_NUM_MAX * DeviceClass.MEASUREMENT_BYTES_SIZE];
 		/// <summary>
 		/// storing measurements: time offset in 1/100 of a second of the storing process
 		/// </summary>
@@ -517,10 +517,10 @@ namespace BTDMMlab
 							{
 								buf = StoringData_Bytes_Max;
 							}
-							byte[] subBuf = new byte[4];
+							byte[] subBuf = new byte[DeviceClass.MEASUREMENT_BYTES_SIZE];
 							// Record layout is 4 bytes per value. With numOfVals = 1 the
 							// address is simply sample × 4.
-							System.Buffer.BlockCopy(buf, (sample * numOfVals + rec) * 4, subBuf, 0, 4);
+							System.Buffer.BlockCopy(buf, (sample * numOfVals + rec) * DeviceClass.MEASUREMENT_BYTES_SIZE, subBuf, 0, DeviceClass.MEASUREMENT_BYTES_SIZE);
 							DeviceClass.MeasurementResultData data = new DeviceClass.MeasurementResultData(subBuf);
 							DeviceClass.MeasurementResultValue val = new DeviceClass.MeasurementResultValue(data);
 							if (val.vStatus != DeviceClass.MeasurementResultValueStatus.M_OK)
@@ -657,9 +657,9 @@ namespace BTDMMlab
 							{
 								x = StoringData_Bytes_Max;
 							}
-							int addr = (rec + i * numOfVals) * 4;
-							writer.Write(x, addr, 4);
-							chkSum += calculateChkSumUInt16(x, addr, 4);
+							int addr = (rec + i * numOfVals) * DeviceClass.MEASUREMENT_BYTES_SIZE;
+							writer.Write(x, addr, DeviceClass.MEASUREMENT_BYTES_SIZE);
+							chkSum += calculateChkSumUInt16(x, addr, DeviceClass.MEASUREMENT_BYTES_SIZE);
 						}
 					}
 				}
@@ -907,15 +907,15 @@ namespace BTDMMlab
 							{
 								x = StoringData_Bytes_Max;
 							}
-							int addr = (rec + i * numOfVals) * 4;
-							buf = reader.ReadBytes(4);
-							if (buf.Length != 4)
+							int addr = (rec + i * numOfVals) * DeviceClass.MEASUREMENT_BYTES_SIZE;
+							buf = reader.ReadBytes(DeviceClass.MEASUREMENT_BYTES_SIZE);
+							if (buf.Length != DeviceClass.MEASUREMENT_BYTES_SIZE)
 							{
 								throw new System.IO.InvalidDataException();
 							}
 							chkSum += calculateChkSumUInt16(buf);
 							//
-							System.Buffer.BlockCopy(buf, 0, x, addr, 4);
+							System.Buffer.BlockCopy(buf, 0, x, addr, DeviceClass.MEASUREMENT_BYTES_SIZE);
 							//
 							if (acc == 0 && StoringStartVal.vStatus == DeviceClass.MeasurementResultValueStatus.M_NOVALUE) // only the first valid value
 							{
@@ -1006,8 +1006,8 @@ namespace BTDMMlab
 				for (int sample = 0; sample < StoringNum; sample++)
 				{
 					//data
-					byte[] subBuf = new byte[4];
-					System.Buffer.BlockCopy(StoringData_Bytes_Cur, sample * 4, subBuf, 0, 4);
+					byte[] subBuf = new byte[DeviceClass.MEASUREMENT_BYTES_SIZE];
+					System.Buffer.BlockCopy(StoringData_Bytes_Cur, sample * DeviceClass.MEASUREMENT_BYTES_SIZE, subBuf, 0, DeviceClass.MEASUREMENT_BYTES_SIZE);
 					DeviceClass.MeasurementResultData data = new DeviceClass.MeasurementResultData(subBuf);
 					DeviceClass.MeasurementResultValue val = new DeviceClass.MeasurementResultValue(data);
 					DateTime dtTime = StoringStartTime.AddSeconds(StoringData_TimeOffset[sample] / StoringTimeTickFactor);
@@ -1037,12 +1037,12 @@ namespace BTDMMlab
 						continue;	// for next sample
 					}
 					// MIN MAX
-					System.Buffer.BlockCopy(StoringData_Bytes_Min, sample * 4, subBuf, 0, 4);
+					System.Buffer.BlockCopy(StoringData_Bytes_Min, sample * DeviceClass.MEASUREMENT_BYTES_SIZE, subBuf, 0, DeviceClass.MEASUREMENT_BYTES_SIZE);
 					data = new DeviceClass.MeasurementResultData(subBuf);
 					val = new DeviceClass.MeasurementResultValue(data);
 					excelWorkSheet.Cells[sample + 3, 3] = val.sValue + " " + val.sPrefix;
 					//
-					System.Buffer.BlockCopy(StoringData_Bytes_Max, sample * 4, subBuf, 0, 4);
+					System.Buffer.BlockCopy(StoringData_Bytes_Max, sample * DeviceClass.MEASUREMENT_BYTES_SIZE, subBuf, 0, DeviceClass.MEASUREMENT_BYTES_SIZE);
 					data = new DeviceClass.MeasurementResultData(subBuf);
 					val = new DeviceClass.MeasurementResultValue(data);
 					excelWorkSheet.Cells[sample + 3, 4] = val.sValue + " " + val.sPrefix;
@@ -1342,9 +1342,9 @@ namespace BTDMMlab
 									{
 										StoringStartVal = new DeviceClass.MeasurementResultValue(LastVal);
 									}
-									System.Buffer.BlockCopy(LastVal.mData.bBuf, 0, StoringData_Bytes_Cur, StoringNum * 4, 4);
-									System.Buffer.BlockCopy( MinVal.mData.bBuf, 0, StoringData_Bytes_Min, StoringNum * 4, 4);
-									System.Buffer.BlockCopy( MaxVal.mData.bBuf, 0, StoringData_Bytes_Max, StoringNum * 4, 4);
+									System.Buffer.BlockCopy(LastVal.mData.bBuf, 0, StoringData_Bytes_Cur, StoringNum * DeviceClass.MEASUREMENT_BYTES_SIZE, DeviceClass.MEASUREMENT_BYTES_SIZE);
+									System.Buffer.BlockCopy( MinVal.mData.bBuf, 0, StoringData_Bytes_Min, StoringNum * DeviceClass.MEASUREMENT_BYTES_SIZE, DeviceClass.MEASUREMENT_BYTES_SIZE);
+									System.Buffer.BlockCopy( MaxVal.mData.bBuf, 0, StoringData_Bytes_Max, StoringNum * DeviceClass.MEASUREMENT_BYTES_SIZE, DeviceClass.MEASUREMENT_BYTES_SIZE);
 									//
 									MinVal = new DeviceClass.MeasurementResultValue();
 									MaxVal = new DeviceClass.MeasurementResultValue();
@@ -1356,9 +1356,9 @@ namespace BTDMMlab
 								else if (CurVal.vStatus != DeviceClass.MeasurementResultValueStatus.M_NOVALUE)
 								{
 									CurVal = new DeviceClass.MeasurementResultValue();
-									System.Buffer.BlockCopy(DeviceClass.MeasurementResultData.IllegalBuf, 0, StoringData_Bytes_Cur, StoringNum * 4, 4);
-									System.Buffer.BlockCopy(DeviceClass.MeasurementResultData.IllegalBuf, 0, StoringData_Bytes_Min, StoringNum * 4, 4);
-									System.Buffer.BlockCopy(DeviceClass.MeasurementResultData.IllegalBuf, 0, StoringData_Bytes_Max, StoringNum * 4, 4);
+									System.Buffer.BlockCopy(DeviceClass.MeasurementResultData.IllegalBuf, 0, StoringData_Bytes_Cur, StoringNum * DeviceClass.MEASUREMENT_BYTES_SIZE, DeviceClass.MEASUREMENT_BYTES_SIZE);
+									System.Buffer.BlockCopy(DeviceClass.MeasurementResultData.IllegalBuf, 0, StoringData_Bytes_Min, StoringNum * DeviceClass.MEASUREMENT_BYTES_SIZE, DeviceClass.MEASUREMENT_BYTES_SIZE);
+									System.Buffer.BlockCopy(DeviceClass.MeasurementResultData.IllegalBuf, 0, StoringData_Bytes_Max, StoringNum * DeviceClass.MEASUREMENT_BYTES_SIZE, DeviceClass.MEASUREMENT_BYTES_SIZE);
 									//
 									MinVal = new DeviceClass.MeasurementResultValue();
 									MaxVal = new DeviceClass.MeasurementResultValue();

@@ -155,8 +155,8 @@ namespace BTDMMlab
                 // 4-byte buffer is reused for all three.
                 for (int i = iStart; i < parentMDIMain.StoringNum; i++)
                 {
-                    byte[] myMeasurementResultData = new byte[4];
-                    System.Buffer.BlockCopy(parentMDIMain.StoringData_Bytes_Cur, i * 4, myMeasurementResultData, 0, 4);
+                    byte[] myMeasurementResultData = new byte[DeviceClass.MEASUREMENT_BYTES_SIZE];
+                    System.Buffer.BlockCopy(parentMDIMain.StoringData_Bytes_Cur, i * DeviceClass.MEASUREMENT_BYTES_SIZE, myMeasurementResultData, 0, DeviceClass.MEASUREMENT_BYTES_SIZE);
                     DeviceClass.MeasurementResultData MeasurementResult = new DeviceClass.MeasurementResultData(myMeasurementResultData);
                     DeviceClass.MeasurementResultValue MeasurementResultCur = new DeviceClass.MeasurementResultValue(MeasurementResult);
 
@@ -171,11 +171,11 @@ namespace BTDMMlab
 
                     if (parentMDIMain.UseMinMaxValues())
                     {
-                        System.Buffer.BlockCopy(parentMDIMain.StoringData_Bytes_Min, i * 4, myMeasurementResultData, 0, 4);
+                        System.Buffer.BlockCopy(parentMDIMain.StoringData_Bytes_Min, i * DeviceClass.MEASUREMENT_BYTES_SIZE, myMeasurementResultData, 0, DeviceClass.MEASUREMENT_BYTES_SIZE);
                         MeasurementResult = new DeviceClass.MeasurementResultData(myMeasurementResultData);
                         MeasurementResultCur = new DeviceClass.MeasurementResultValue(MeasurementResult);
                         sValCmp = sValCmp + ";" + MeasurementResultCur.sValue + ";" + MeasurementResultCur.iPrefix;
-                        System.Buffer.BlockCopy(parentMDIMain.StoringData_Bytes_Max, i * 4, myMeasurementResultData, 0, 4);
+                        System.Buffer.BlockCopy(parentMDIMain.StoringData_Bytes_Max, i * DeviceClass.MEASUREMENT_BYTES_SIZE, myMeasurementResultData, 0, DeviceClass.MEASUREMENT_BYTES_SIZE);
                         MeasurementResult = new DeviceClass.MeasurementResultData(myMeasurementResultData);
                         MeasurementResultCur = new DeviceClass.MeasurementResultValue(MeasurementResult);
                         sValCmp = sValCmp + ";" + MeasurementResultCur.sValue + ";" + MeasurementResultCur.iPrefix;
