@@ -27,7 +27,7 @@ namespace BTDMMlab
 			mnuWindowCascade = new System.Windows.Forms.MenuItem();
 			mnuWindowTileVertical = new System.Windows.Forms.MenuItem();
 			mnuWindowTileHorizontal = new System.Windows.Forms.MenuItem();
-			menuItem5 = new System.Windows.Forms.MenuItem();
+			mnuHelp = new System.Windows.Forms.MenuItem();
 			mnuHelpAbout = new System.Windows.Forms.MenuItem();
 			toolStrip1 = new System.Windows.Forms.ToolStrip();
 			toolStripButtonOpen = new System.Windows.Forms.ToolStripButton();
@@ -48,7 +48,7 @@ namespace BTDMMlab
 			// 
 			// mainMenu1
 			// 
-			mainMenu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] { mnuFile, mnuWindow, menuItem5 });
+			mainMenu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] { mnuFile, mnuWindow, mnuHelp });
 			// 
 			// mnuFile
 			// 
@@ -105,11 +105,11 @@ namespace BTDMMlab
 			mnuWindowTileHorizontal.Text = "Tile &Horizontal";
 			mnuWindowTileHorizontal.Click += new System.EventHandler(mnuWindowTileHorizontal_Click);
 			// 
-			// menuItem5
+			// mnuHelp
 			// 
-			menuItem5.Index = 2;
-			menuItem5.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] { mnuHelpAbout });
-			menuItem5.Text = "&Help";
+			mnuHelp.Index = 2;
+			mnuHelp.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] { mnuHelpAbout });
+			mnuHelp.Text = "&Help";
 			// 
 			// mnuHelpAbout
 			// 
@@ -275,7 +275,7 @@ namespace BTDMMlab
 		private System.Windows.Forms.MainMenu mainMenu1;
 		private System.Windows.Forms.MenuItem mnuFile;
 		private System.Windows.Forms.MenuItem mnuWindow;
-		private System.Windows.Forms.MenuItem menuItem5;
+		private System.Windows.Forms.MenuItem mnuHelp;
 		private System.Windows.Forms.MenuItem mnuFileNewMultiple;
 		private System.Windows.Forms.MenuItem mnuFileNewSingle;
 		private System.Windows.Forms.MenuItem mnuFileClose;
